@@ -125,18 +125,17 @@ namespace Torronix
                 {
                     i++;
 
-                    // The number given to a matching line is one higher than the slot where that
-                    // line is stored. Progs is filled from index 1, so the catalogue must have
-                    // fewer than 4000 lines.
+                    // A matching line is numbered by the slot where it is stored. Progs is filled
+                    // from index 1, so the catalogue must have fewer than 4000 lines.
                     Progs[i] = line;
 
-                    line = _textStreamReader.ReadLine();
-                    
                     if (line.ToUpper().Contains(tb.Text.ToUpper()))
                     {
                         found = true;
                         corlist.Items.Add(i.ToString() + " " + line);
                     }
+
+                    line = _textStreamReader.ReadLine();
                 }
 
                 if (!found) corlist.Items.Add("Не найдено...");

@@ -36,17 +36,17 @@ namespace Torronix.Tests
         {
             using (var sr = new StreamReader(Exe.GetManifestResourceStream("Torronix.programms.txt")))
             {
-                // The title line is read before the search's loop; the loop stops at an empty line
-                // and throws if the stream ends first.
-                string line = sr.ReadLine();
+                // The search's loop numbers each line from 1 by its slot, stops at an empty line and
+                // throws if the stream ends first.
+                string line;
                 int programs = 0;
                 while ((line = sr.ReadLine()) != "")
                 {
                     Assert.NotNull(line);
                     programs++;
                 }
-                // Title, programs and the empty line fit the search's array of 4000.
-                Assert.InRange(programs, 1, 4000 - 3);
+                // Slots 1 to 3999 of the search's array of 4000 hold the programs.
+                Assert.InRange(programs, 1, 4000 - 1);
             }
         }
 
