@@ -157,11 +157,10 @@ namespace Torronix
         private void corlist_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
             // Mapping the clicked element to its container ignores clicks on empty space in the
-            // list. The "Не найдено..." placeholder is a real item, though, so it can be queued
-            // like any program.
+            // list, and the "Не найдено..." placeholder is not queued.
             ListBoxItem lbi = ItemsControl.ContainerFromElement(corlist, e.OriginalSource as DependencyObject) as ListBoxItem;
 
-            if (lbi != null)
+            if (lbi != null && lbi.Content.ToString() != "Не найдено...")
             {
                 proglist.Items.Add(lbi.Content.ToString());
                 // Every queued entry adds a fixed 120 s, so 3 entries give 6 m. 0 s.
